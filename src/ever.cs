@@ -1,0 +1,76 @@
+using UnityEngine;
+
+public class ever : MonoBehaviour {
+	public bool supported;
+	
+	// Use this for initialization
+	void Start () {	
+	}
+
+	void vidocomplet(int videoid)
+	{
+		#if UNITY_ANDROID
+		AndroidMessage.Create("EveryPlay", "Передача видео завершена - " + videoid);
+		#endif
+	}
+
+	void progressvideo(int videoId, float progress)
+	{
+		int mprogress = (int)progress;
+		if (mprogress > 10) {
+						if (mprogress.ToString () [1].ToString () == "5") {
+							#if UNITY_ANDROID
+								AndroidMessage.Create ("Загрузка видео", "Прогресс: " + mprogress);
+							#endif
+				}
+				}
+	}
+
+	void upload(int videoid)
+	{
+												#if UNITY_ANDROID
+		AndroidMessage.Create("EveryPlay", "Передача видео - " + videoid);
+		#endif
+	}
+	void Started()
+	{
+												#if UNITY_ANDROID
+		AndroidMessage.Create("EveryPlay", "Начата Запись");
+		#endif
+	}
+	void Stoped()
+	{
+												#if UNITY_ANDROID
+		AndroidMessage.Create("EveryPlay", "Остановлена Запись");
+
+		#endif
+	}
+
+	void Ready(bool isSupported)
+	{
+		if (isSupported) supported = true;
+	}
+
+	void OnGUI()
+	{
+		if(supported)
+		{
+		if(GUI.Button(new Rect(50,0,100,30),"Войти"))
+		{
+		}
+		if(GUI.Button(new Rect(150,0,100,30),"Записать"))
+		{
+		}
+		if(GUI.Button(new Rect(250,0,100,30),"Остановить"))
+		{
+		}
+		if(GUI.Button(new Rect(350,0,100,30),"Залить"))
+		{
+		}
+		}
+	}
+	// Update is called once per frame
+	void Update () {
+	
+	}
+}
