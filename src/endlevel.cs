@@ -123,7 +123,9 @@ if(isDisabSocialBut)
 }
 void YesNO(win.eresult res)
 {
-	if (res == win.eresult.ok) {}
+	if (res == win.eresult.ok) {
+		Application.OpenURL("market://details?id=" + Application.bundleIdentifier);
+	}
 }
 
 
@@ -337,10 +339,9 @@ if(isDisabSocialBut)
 			// leaves 3. Each level gained grants 1 gem.
 			if((int)currentExp >= mt.nextExpFromEndLevel)
 			{
-				// The next threshold is based on the total experience at match end plus what has
-				// been animated since the last level-up.
+				// The next threshold is based on the total experience at match end plus all that
+				// has been animated since.
 				int nEXP = mt.Get_next_exp(mt.totalExpFromEndLevel + (int)currentExpToTotal);
-				currentExpToTotal = 0;
 				currentExp = (int)currentExp - mt.nextExpFromEndLevel;
 				currentOldExp = 0;
 				mt.nextExpFromEndLevel = nEXP;

@@ -5,6 +5,12 @@ public class ever : MonoBehaviour {
 	
 	// Use this for initialization
 	void Start () {	
+		Everyplay.ReadyForRecording += Ready;
+		Everyplay.RecordingStarted += Started;
+		Everyplay.RecordingStopped += Stoped;
+		Everyplay.UploadDidStart += upload;
+		Everyplay.UploadDidProgress += progressvideo;
+		Everyplay.UploadDidComplete += vidocomplet;
 	}
 
 	void vidocomplet(int videoid)
@@ -57,15 +63,19 @@ public class ever : MonoBehaviour {
 		{
 		if(GUI.Button(new Rect(50,0,100,30),"Войти"))
 		{
+			Everyplay.Login();
 		}
 		if(GUI.Button(new Rect(150,0,100,30),"Записать"))
 		{
+			Everyplay.StartRecording();
 		}
 		if(GUI.Button(new Rect(250,0,100,30),"Остановить"))
 		{
+			Everyplay.StopRecording();
 		}
 		if(GUI.Button(new Rect(350,0,100,30),"Залить"))
 		{
+			Everyplay.Upload();
 		}
 		}
 	}

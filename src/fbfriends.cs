@@ -123,6 +123,7 @@ reff.SetTrigger("off");
 	mt.fox.OnGetUsersOnline -= SetOnline;
 	foreach (Transform gb in sc.gameObject.transform) {
 			friend_card fc = gb.GetComponent<friend_card> ();
+			if (fc == null) continue;
 
 		foreach(fox.Users us in fox.UserList)
 		{

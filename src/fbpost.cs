@@ -50,6 +50,9 @@ public Texture2D shareImage;
 		string message =loc.get ("AnexcitinggameinHockey");
 		string image =string.Empty;
 		string link = "http://studio.example/promotion/share/miniFootball/";
+		#if UNITY_ANDROID
+		AndroidSocialGate.StartShareIntent(title, message + " " + link);
+		#endif
 	}
 	
 	/// <summary>
@@ -61,7 +64,7 @@ public Texture2D shareImage;
 		Dictionary.Add(string.Empty, new string[]{string.Empty});
 	SA_Singleton<SPFacebook>.Instance.FeedShare (string.Empty,
 		                                             "https://www.facebook.com/games/minihockey/",
-		                                             loc.get ("iwinto")+mt.sName+loc.get ("withascoreof")+mt.sP1+":"+mt.sP2,
+		                                             loc.get ("iwinto")+mt.user2.name+loc.get ("withascoreof")+mt.scoreP1+":"+mt.scoreP2,
 		                                             loc.get ("AnexcitinggameinHockey"),
 		                                             "<b>"+loc.get ("Trytobeatme")+"</b>", 
 		                                             "http://www.studio.example/promotion/hockey/FBBANNER.jpg", 

@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class mpcLogo : MonoBehaviour {
+	/// <summary>Opens the studio's page.</summary>
+	public static void OpenUrl() { Application.OpenURL("http://studio.example/"); }
+}
