@@ -23,8 +23,9 @@ public class Object {
 		return c;
 	}
 	public static void Destroy(Object o) {
-		if (o is GameObject g) { g.transform.parent = null; Engine.Drop(g); }
-		else { ((Component)o).gameObject.comps.Remove((Component)o); Engine.Call(o, "OnDestroy"); }
+		var g = (GameObject)o;
+		g.transform.parent = null;
+		Engine.Drop(g);
 	}
 }
 public class GameObject : Object {
