@@ -221,6 +221,7 @@ public void Revans()
 		score2.text = mt.scoreP2.ToString ();
 
 	 btnAddLike.SetActive(true);
+		isAddedLike = false;
 
 		message.SetTrigger ("off");
 		bid.text = mt.bid.ToString();
@@ -343,7 +344,7 @@ if(isDisabSocialBut)
 				// has been animated since.
 				int nEXP = mt.Get_next_exp(mt.totalExpFromEndLevel + (int)currentExpToTotal);
 				currentExp = (int)currentExp - mt.nextExpFromEndLevel;
-				currentOldExp = 0;
+				currentOldExp = (int)currentExp;
 				mt.nextExpFromEndLevel = nEXP;
 				currentLevel++;
 				currentLevelText.text = currentLevel.ToString();
@@ -406,8 +407,9 @@ if (Input.GetMouseButtonDown (0)&&!mt.cliclLock) {
 
 				if(h.collider.gameObject == btnAddLike)
 				{
-					if(isAddedLike)
+					if(!isAddedLike)
 					{
+						isAddedLike = true;
 						mt.user2.likes++;
 						userLikes1.text = mt.user2.likes.ToString();
 						btnAddLike.GetComponent<SpriteRenderer>().sprite = btnAddLikeSprite;

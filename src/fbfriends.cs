@@ -201,7 +201,7 @@ void OnAppRequestCompleteAction (FB_AppRequestResult result) {
 			PlayerPrefs.SetString("ivite_friends",friendsInviteList);
 		} else
 			Debug.Log("App request has failed");
-				SPFacebook.OnFriendsDataRequestCompleteAction -= OnFriendsDataLoaded;
+				SPFacebook.OnAppRequestCompleteAction -= OnAppRequestCompleteAction;
 
 	 
 }

@@ -144,11 +144,14 @@ public class jobs {
 	public void LikeRaisesTheOpponentsLikesOnScreenAndServer()
 	{
 		endlevel end = Match(gameModes.emodes.online);
-		end.isAddedLike = true;
 		end.SetWinner();
+		Engine.Click(end.btnAddLike);
 		Engine.Click(end.btnAddLike);
 		Assert.Equal("8", end.userLikes1.text);
 		Assert.Equal(8, server.users[1].likes);
+		end.SetLoser();
+		Engine.Click(end.btnAddLike);
+		Assert.Equal(9, server.users[1].likes);
 	}
 
 	[Fact]
