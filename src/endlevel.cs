@@ -281,7 +281,7 @@ public void Revans()
 		// Friends are kept in PlayerPrefs as a comma-separated list of ids. If the opponent is
 		// already in it, the add-friend button is hidden.
 		string[] friendsArray = PlayerPrefs.GetString("friendsList").Split(','); 
-		List<string> friendsList = friendsArray.OfType<string>().ToList();
+		List<string> friendsList = friendsArray.ToList();
 		
 		foreach(string value in friendsList)
 		{
@@ -304,7 +304,7 @@ if(isDisabSocialBut)
 		
 		// The bar width is the fraction of the level reached, e.g. 30 of 120 exp gives a scale of
 		// 0.25.
-		float scaleX = (float)mt.currentExpFromEndLevel/(float)mt.nextExpFromEndLevel;
+		float scaleX = (float)mt.currentExpFromEndLevel/mt.nextExpFromEndLevel;
 		oldExpBar.localScale = new Vector2(scaleX, 1);
 		newExpBar.localScale = new Vector2(scaleX, 1);
 		
@@ -393,7 +393,7 @@ if (Input.GetMouseButtonDown (0)&&!mt.cliclLock) {
 					// animation.
 					if(!press)
 					{
-						streaming.AddActionMacro("revans:"+1+":");
+						streaming.AddActionMacro("revans:1:");
 						mt.mscript.Revans();
 						button.GetComponent<Animator>().SetTrigger("push");
 						press = true;
@@ -424,7 +424,7 @@ if (Input.GetMouseButtonDown (0)&&!mt.cliclLock) {
 				{
 					
 					string[] friendsArray = PlayerPrefs.GetString("friendsList").Split(','); 
-					List<string> friendsList = friendsArray.OfType<string>().ToList();
+					List<string> friendsList = friendsArray.ToList();
 					
 					bool isAdd = true;
 					foreach(string value in friendsList)

@@ -24,7 +24,7 @@ public class ever : MonoBehaviour {
 	{
 		int mprogress = (int)progress;
 		if (mprogress > 10) {
-						if (mprogress.ToString () [1].ToString () == "5") {
+						if (mprogress.ToString () [1] == '5') {
 							#if UNITY_ANDROID
 								AndroidMessage.Create ("Загрузка видео", "Прогресс: " + mprogress);
 							#endif

@@ -63,7 +63,7 @@ void OnFriendsDataLoaded(FB_Result res)
 							// returns, which SetOnline compares against.
 							cardScript.id = "fb_id"+user.Id;
 							cardScript.NamePlayer.text = user.Name.Replace(" ","\n");
-							cardScript.fid = user.Id.ToString();
+							cardScript.fid = user.Id;
 							cardScript.urlToPhoto = user.GetProfileUrl(FB_ProfileImageSize.large);
 							
 							friendCard.transform.parent = sc.transform;
@@ -78,7 +78,7 @@ void OnFriendsDataLoaded(FB_Result res)
 						{
 							GameObject prf = Instantiate(Resources.Load("ok"),Vector3.zero,new Quaternion())as GameObject;
 							win w = prf.GetComponent<win>();
-							w.SetWin("Бонус","За приглашение\n"+"вы получаете бонус\n"+"<color=red>"+500+" монет</color>");
+							w.SetWin("Бонус","За приглашение\nвы получаете бонус\n<color=red>500 монет</color>");
 							mt.AddMoney(500);
 							invateFriends[i] = string.Empty;
 						}

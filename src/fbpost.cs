@@ -1,5 +1,4 @@
 using UnityEngine;
-using System.Collections.Generic;
 
 public class fbpost : MonoBehaviour {
 public bool fb = true;
@@ -48,7 +47,6 @@ public Texture2D shareImage;
 	{
 		string title = "Mini Football Championship";
 		string message =loc.get ("AnexcitinggameinHockey");
-		string image =string.Empty;
 		string link = "http://studio.example/promotion/share/miniFootball/";
 		#if UNITY_ANDROID
 		AndroidSocialGate.StartShareIntent(title, message + " " + link);
@@ -60,8 +58,6 @@ public Texture2D shareImage;
 	/// </summary>
 	void SendPost()
 	{
-		Dictionary<string, string[]> Dictionary = new Dictionary<string, string[]>();
-		Dictionary.Add(string.Empty, new string[]{string.Empty});
 	SA_Singleton<SPFacebook>.Instance.FeedShare (string.Empty,
 		                                             "https://www.facebook.com/games/minihockey/",
 		                                             loc.get ("iwinto")+mt.user2.name+loc.get ("withascoreof")+mt.scoreP1+":"+mt.scoreP2,

@@ -51,7 +51,7 @@ public GameObject noresult;
 
 		
 		string[] friendsArray = PlayerPrefs.GetString("friendsList").Split(','); 
-		List<string> friendsList = friendsArray.OfType<string>().ToList();
+		List<string> friendsList = friendsArray.ToList();
 
 		// A count of zero shows the "no result" panel and creates no cards.
 		if(countNow > 0)
