@@ -11,7 +11,7 @@ SmartFox rival = scene.Players();
 endlevel end = scene.EndScreen();
 mt.mode = mt.fmode = gameModes.emodes.online;
 mt.scoreP1 = 3; mt.scoreP2 = 1; mt.bid = 50;
-mt.levelExpExpFromEndLevel = 1; mt.currentExpFromEndLevel = 70; mt.nextExpFromEndLevel = 100;
+mt.levelFromEndLevel = 1; mt.currentExpFromEndLevel = 70; mt.nextExpFromEndLevel = 100;
 mt.totalExpFromEndLevel = 70; mt.total_exp = 120;
 end.SetWinner();
 Console.WriteLine(end.userName1.text + " " + end.score1.text + ":" + end.score2.text + " " + end.userName2.text + " - " + end.text.text + " (stake " + end.bid.text + ")");

@@ -174,7 +174,7 @@ public void Revans()
 		mt.fmode =gameModes.emodes.champ;
 		fox.LeaveRoom ();
 		mt.mscript.matc.gameObject.SetActive (true);
-		mt.mscript.matc.Winer ();
+		mt.mscript.matc.Winner ();
 		mt.mscript.GetComponent<streaming>().instance = false;
 		gameObject.SetActive (false);
 
@@ -309,7 +309,7 @@ if(isDisabSocialBut)
 		newExpBar.localScale = new Vector2(scaleX, 1);
 		
 		currentExp = mt.currentExpFromEndLevel;
-		currentLevel = mt.levelExpExpFromEndLevel;
+		currentLevel = mt.levelFromEndLevel;
 		
 		currentLevelText.text = currentLevel.ToString();
 		newLevelText.text = (currentLevel + 1).ToString();
@@ -382,8 +382,8 @@ if(isDisabSocialBut)
 
 
 
-// Clicks are matched by a 2D raycast under the cursor and are ignored while mt.cliclLock is set.
-if (Input.GetMouseButtonDown (0)&&!mt.cliclLock) {
+// Clicks are matched by a 2D raycast under the cursor and are ignored while mt.clickLock is set.
+if (Input.GetMouseButtonDown (0)&&!mt.clickLock) {
 			RaycastHit2D h=Physics2D.Raycast(Camera.main.ScreenToWorldPoint(Input.mousePosition), Vector3.forward);
 			if(h.collider != null)
 			{

@@ -7,13 +7,13 @@ public class ever : MonoBehaviour {
 	void Start () {	
 		Everyplay.ReadyForRecording += Ready;
 		Everyplay.RecordingStarted += Started;
-		Everyplay.RecordingStopped += Stoped;
+		Everyplay.RecordingStopped += Stopped;
 		Everyplay.UploadDidStart += upload;
 		Everyplay.UploadDidProgress += progressvideo;
-		Everyplay.UploadDidComplete += vidocomplet;
+		Everyplay.UploadDidComplete += videocomplete;
 	}
 
-	void vidocomplet(int videoid)
+	void videocomplete(int videoid)
 	{
 		#if UNITY_ANDROID
 		AndroidMessage.Create("EveryPlay", "Передача видео завершена - " + videoid);
@@ -44,7 +44,7 @@ public class ever : MonoBehaviour {
 		AndroidMessage.Create("EveryPlay", "Начата Запись");
 		#endif
 	}
-	void Stoped()
+	void Stopped()
 	{
 												#if UNITY_ANDROID
 		AndroidMessage.Create("EveryPlay", "Остановлена Запись");

@@ -13,7 +13,7 @@ public class exit_but : MonoBehaviour {
 	}
 	// Update is called once per frame
 	void Update () {
-		if (Input.GetMouseButtonDown (0)&&!mt.cliclLock) {
+		if (Input.GetMouseButtonDown (0)&&!mt.clickLock) {
 			RaycastHit2D h=Physics2D.Raycast(Camera.main.ScreenToWorldPoint(Input.mousePosition), Vector3.forward);
 			if(h.collider != null)
 			{

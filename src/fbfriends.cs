@@ -41,12 +41,12 @@ void OnFriendsDataLoaded(FB_Result res)
 			
 			// Invited ids are stored with the "fb_id" prefix and a trailing comma. The empty piece
 			// left after the last comma is dropped.
-			string[] invateFriendsStr = PlayerPrefs.GetString("ivite_friends").Split(','); 
-			List<string> invateFriends = new List<string>();
-			foreach(string value in invateFriendsStr)
+			string[] inviteFriendsStr = PlayerPrefs.GetString("ivite_friends").Split(','); 
+			List<string> inviteFriends = new List<string>();
+			foreach(string value in inviteFriendsStr)
 			{
 				if(value != string.Empty)
-				invateFriends.Add(value);
+				inviteFriends.Add(value);
 			}
 					
 			// Scrolling is turned off while cards are added and turned back on afterwards.
@@ -70,17 +70,17 @@ void OnFriendsDataLoaded(FB_Result res)
 							usersid[n] = cardScript.id;
 							n++;
 
-					for(int i = 0; i < invateFriends.Count;i++)
+					for(int i = 0; i < inviteFriends.Count;i++)
 					{
 						// An invited person who now shows up as a friend earns 500 coins once.
 						// Clearing the entry keeps it from being saved back.
-						if(invateFriends[i]==cardScript.id)
+						if(inviteFriends[i]==cardScript.id)
 						{
 							GameObject prf = Instantiate(Resources.Load("ok"),Vector3.zero,new Quaternion())as GameObject;
 							win w = prf.GetComponent<win>();
 							w.SetWin("Бонус","За приглашение\nвы получаете бонус\n<color=red>500 монет</color>");
 							mt.AddMoney(500);
-							invateFriends[i] = string.Empty;
+							inviteFriends[i] = string.Empty;
 						}
 					}
 
@@ -89,7 +89,7 @@ void OnFriendsDataLoaded(FB_Result res)
 			sc.enabled = true;	
 			GetOnline(usersid);
 			string friendsInviteList = string.Empty;
-			foreach(string value in invateFriends)
+			foreach(string value in inviteFriends)
 			{
 				if(value != string.Empty)
 					friendsInviteList += value +",";
@@ -154,12 +154,12 @@ void OpenInvite()
 }
 
 void OnAppRequestCompleteAction (FB_AppRequestResult result) {
-		string[] invateFriendsStr = PlayerPrefs.GetString("ivite_friends").Split(','); 
-		List<string> invateFriends = new List<string>();
-		foreach(string value in invateFriendsStr)
+		string[] inviteFriendsStr = PlayerPrefs.GetString("ivite_friends").Split(','); 
+		List<string> inviteFriends = new List<string>();
+		foreach(string value in inviteFriendsStr)
 		{
 				if(value != string.Empty)
-			invateFriends.Add(value);
+			inviteFriends.Add(value);
 		}
 		if(result.IsSucceeded) {
 			
@@ -167,34 +167,34 @@ void OnAppRequestCompleteAction (FB_AppRequestResult result) {
 			{
 				// Recipients who are already friends are not recorded, so only new players can
 				// later earn the bonus.
-				bool isRealyInvate = true;
+				bool isRealInvite = true;
 				foreach(FB_UserInfo friend in SA_Singleton<SPFacebook>.Instance.friendsList)
 				{
 					if(friend.Id == recipient)
 					{
-						isRealyInvate= false;
+						isRealInvite= false;
 					}
 				}
 
-				if(isRealyInvate)
+				if(isRealInvite)
 				{
-					bool repit = true;
-					foreach(string value in invateFriends)
+					bool isNewInvite = true;
+					foreach(string value in inviteFriends)
 					{
 						// Skips recipients already on the invite list, so the same person is never
 						// stored twice.
-						if(("fb_id" + recipient) == value) repit = false;
+						if(("fb_id" + recipient) == value) isNewInvite = false;
 					}
 
-					if(repit)
-					invateFriends.Add("fb_id" + recipient);
+					if(isNewInvite)
+					inviteFriends.Add("fb_id" + recipient);
 				}
 
 				
 			}
 
 			string friendsInviteList = string.Empty;
-			foreach(string value in invateFriends)
+			foreach(string value in inviteFriends)
 			{
 					friendsInviteList += value +",";
 			}
@@ -205,7 +205,7 @@ void OnAppRequestCompleteAction (FB_AppRequestResult result) {
 
 	 
 }
-void friendsInstelled(FB_Result res)
+void friendsInstalled(FB_Result res)
 {
 		if(res.Error == null) {
 			
@@ -229,11 +229,11 @@ void friendsInstelled(FB_Result res)
 					cardScript.fid = cardScript.id;
 					// Each child of "picture" holds a "url". If there are several, the last one is
 					// kept.
-					Dictionary<string,object> isContinue = (user["picture"] as Dictionary<string, object>);
-					foreach(KeyValuePair<string, object> child in isContinue)
+					Dictionary<string,object> picture = (user["picture"] as Dictionary<string, object>);
+					foreach(KeyValuePair<string, object> child in picture)
 					{
-						Dictionary<string,object> cont = (child.Value as Dictionary<string, object>);
-						cardScript.urlToPhoto =  cont["url"].ToString();
+						Dictionary<string,object> pictureData = (child.Value as Dictionary<string, object>);
+						cardScript.urlToPhoto =  pictureData["url"].ToString();
 					}
 					friendCard.transform.parent = sc.transform;
 						

@@ -28,7 +28,7 @@ public bool get;
 public Animator reff;
 public GameObject noresult;
 	void Start () {
-		sc.sordByFriend = true;
+		sc.sortByFriend = true;
 
 	}
 
@@ -68,7 +68,7 @@ public GameObject noresult;
 			}
 
 				bool isOnline = user.GetBool(0);
-				string nicName = user.GetUtfString(2);
+				string nickName = user.GetUtfString(2);
 
 				ByteArray byteArray = user.GetByteArray (3);
 										// The local player is left out of the results.
@@ -76,7 +76,7 @@ public GameObject noresult;
 										{
 										GameObject friendCard = Instantiate(fcard,Vector3.zero,new Quaternion()) as GameObject;
 										friend_card cardScript = friendCard.GetComponent<friend_card>();
-										cardScript.NamePlayer.text = nicName.Replace(' ','\n');
+										cardScript.NamePlayer.text = nickName.Replace(' ','\n');
 										cardScript.id = id;
 										cardScript.fid = id;
 										// LoadImage resizes the 1x1 texture to match the decoded
@@ -87,7 +87,7 @@ public GameObject noresult;
 
 										cardScript.added = true;  
 										
-										cardScript.addeonline = isOnline;
+										cardScript.addedOnline = isOnline;
 										cardScript.isAdded = isAdded;
 																	
 										friendCard.transform.parent = sc.transform;
@@ -129,7 +129,7 @@ public void Find()
 
 	void Update()
 	{
-	if (Input.GetMouseButtonDown (0)&&!mt.cliclLock) {
+	if (Input.GetMouseButtonDown (0)&&!mt.clickLock) {
 		RaycastHit2D h=Physics2D.Raycast(Camera.main.ScreenToWorldPoint(Input.mousePosition), Vector3.forward);
 		if(h.collider != null)
 		{

@@ -6,13 +6,13 @@ public string id, fid, urlToPhoto;
 public TextMesh NamePlayer;
 public SpriteRenderer UserIco;
 public GameObject online;
-public bool added, addeonline, isAdded;
+public bool added, addedOnline, isAdded;
 
 	// A card filled from a search result shows the online state it came with.
 	void Start ()
 	{
 		if (!added) return;
-		if (addeonline) setOnline(); else SetOffline();
+		if (addedOnline) setOnline(); else SetOffline();
 	}
 
 	public void setOnline() { online.SetActive(true); }

@@ -10,9 +10,9 @@ public static mainscript mscript;
 public static fox fox;
 public static user user1 = new user(), user2 = new user();
 public static int scoreP1, scoreP2, bid, bidScore;
-public static bool AI, cliclLock, isFacebook, isMPC;
+public static bool AI, clickLock, isFacebook, isMPC;
 public static string provider = "fb";
-public static int currentExpFromEndLevel, nextExpFromEndLevel, levelExpExpFromEndLevel, total_exp, totalExpFromEndLevel;
+public static int currentExpFromEndLevel, nextExpFromEndLevel, levelFromEndLevel, total_exp, totalExpFromEndLevel;
 
 public class user { public string id, name; public int level, likes; public Sprite ico; }
 

@@ -3,13 +3,13 @@ using UnityEngine;
 
 /// <summary>A scrolling list of cards, one under another.</summary>
 public class scroll : MonoBehaviour {
-public bool sordByFriend;
+public bool sortByFriend;
 
-	/// <summary>Lays the children out in one column, with friends first when sordByFriend is set.</summary>
+	/// <summary>Lays the children out in one column, with friends first when sortByFriend is set.</summary>
 	public void OnEnable()
 	{
 		float y = transform.position.y;
-		foreach (Transform t in transform.Cast<Transform>().OrderBy(t => sordByFriend && IsFriend(t) ? 0 : 1)) {
+		foreach (Transform t in transform.Cast<Transform>().OrderBy(t => sortByFriend && IsFriend(t) ? 0 : 1)) {
 			t.position = new Vector3(transform.position.x, y, 0);
 			y -= 2;
 		}

@@ -2,7 +2,7 @@ using System;
 using UnityEngine;
 
 /// <summary>
-/// A dialog (prefabs "yesno" and "ok"). While it is open, mt.cliclLock keeps other clicks out;
+/// A dialog (prefabs "yesno" and "ok"). While it is open, mt.clickLock keeps other clicks out;
 /// its ok and cancel buttons raise OnResult and close it.
 /// </summary>
 public class win : MonoBehaviour {
@@ -19,7 +19,7 @@ public event Action<eresult> OnResult;
 		okText.text = ok;
 		cancelText.text = cancel;
 		this.cancel.SetActive(cancel != null);
-		mt.cliclLock = true;
+		mt.clickLock = true;
 	}
 
 	void Update ()
@@ -33,7 +33,7 @@ public event Action<eresult> OnResult;
 
 	void Close(eresult result)
 	{
-		mt.cliclLock = false;
+		mt.clickLock = false;
 		if (OnResult != null) OnResult(result);
 		Destroy(gameObject);
 	}

@@ -18,7 +18,7 @@ public class jobs {
 		endlevel end = scene.EndScreen();
 		mt.mode = mt.fmode = mode;
 		mt.scoreP1 = 2; mt.scoreP2 = 1; mt.bid = 30; mt.bidScore = 12;
-		mt.levelExpExpFromEndLevel = 1; mt.nextExpFromEndLevel = 100;
+		mt.levelFromEndLevel = 1; mt.nextExpFromEndLevel = 100;
 		mt.currentExpFromEndLevel = mt.totalExpFromEndLevel = exp; mt.total_exp = exp + gained;
 		return end;
 	}
@@ -49,7 +49,7 @@ public class jobs {
 		Assert.Equal("Rematch", end.button_text.text);
 		Engine.Click(Dialog().ok);
 		Assert.Equal("market://details?id=com.studio.minifootball", Application.openedURL);
-		Assert.False(mt.cliclLock);
+		Assert.False(mt.clickLock);
 		Assert.Null(Dialog());
 	}
 
